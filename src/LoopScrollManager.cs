@@ -1,0 +1,61 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+
+/// <summary>
+/// 无限循环滑动控制管理器
+/// </summary>
+public class LoopScrollManager
+{
+
+    public delegate void MoveDirCallback(MoveDirection dir);
+    public delegate void LoopScrollCallBack(GameObject item, int index);
+
+    public delegate void DespawnCallBack(Transform item, int index);
+
+    public delegate GameObject SpawnCallBack();
+
+
+    public static void Start(LoopScrollRect component, int totalCount, LoopScrollCallBack callBack, DespawnCallBack despawnCall, SpawnCallBack spawnCall, MoveDirCallback moveCall = null)
+    {
+        LoopScrollRect loopScrollRect = component;
+        if (loopScrollRect == null)
+        {
+            return;
+        }
+        loopScrollRect.ClearCells();
+        loopScrollRect.totalCount = totalCount;
+        loopScrollRect.m_callBack = callBack;
+        loopScrollRect.m_despawnCallBack = despawnCall;
+        loopScrollRect.m_spawnCallBack = spawnCall;
+        loopScrollRect.m_moveCallback = moveCall;
+
+        GridSizeFitter sizeFitter = component.GetComponent<GridSizeFitter>();
+        if (sizeFitter != null)
+        {
+            sizeFitter.StartFit();
+        }
+        else
+        {
+            component.enabled = true;
+        }
+    }
+
+    public static void Clear(LoopScrollRect component)
+    {
+        LoopScrollRect loopScrollRect = component;
+        if (loopScrollRect != null)
+        {
+            loopScrollRect.ClearCells();
+        }
+    }
+    public static void RefreshData(LoopScrollRect component)
+    {
+        LoopScrollRect loopScrollRect = component;
+        if (loopScrollRect != null)
+        {
+            loopScrollRect.RefreshData();
+        }
+    }
+}

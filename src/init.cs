@@ -1,0 +1,17 @@
+using UnityEngine;
+using TJPopupWindow;
+
+public class init : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
