@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
+using Assets.Scripts.Launch.Template;
 
 /// <summary>
 /// One catalogue row read from XML "Property" elements, with each field as an attribute. Name is

@@ -28,14 +28,14 @@ public class MainPanel : PanelLogic
         private Texture2D texRenderCompleted;
         public List<GameObject> imgObjs = new List<GameObject>();
         public string imageID;
-        private int[,] paintedData;
-        private int[,] correctData;
+        public int[,] paintedData;
+        public int[,] correctData;
         /// <summary>
         /// This is the picture width. It stays 0 until LoadInfo has run, and Load uses that 0 to
         /// know it must read the picture data first.
         /// </summary>
         public int size = 0;
-        System.Collections.Generic.Dictionary<int, Color> colorlist;
+        public System.Collections.Generic.Dictionary<int, Color> colorlist;
         /// <summary>
         /// Once this is set, Load reports completion straight away so the loader drops out of the
         /// draw queue.

@@ -35,11 +35,18 @@ public class PushIconPanel : MonoBehaviour {
     public void PushClick()
     {
         Debug.Log("---------开始互推-----------");
+        StartCoroutine(PushMiniIconAdShow());
     }
 
     IEnumerator PushMiniIconAdShow()
     {
         yield return new WaitForSeconds(3f);
+        if (!HasShowPushAd)
+        {
+            HasShowPushAd = true;
+            icon_image.gameObject.SetActive(true);
+            icon_close.gameObject.SetActive(true);
+        }
     }
 
     public void PushIconClickUrl()
@@ -49,12 +56,14 @@ public class PushIconPanel : MonoBehaviour {
 
     public void PushIconClose()
     {
+        StartCoroutine(PushIconDelayClose());
     }
 
     IEnumerator PushIconDelayClose()
     {
         yield return new WaitForSeconds(0.1f);
-
+        icon_image.gameObject.SetActive(false);
+        icon_close.gameObject.SetActive(false);
     }
 
 }

@@ -31,11 +31,14 @@ public class PushPannel : MonoBehaviour {
 
     public void PushInertClick()
     {
+        StartCoroutine(PushMiniInsertAdShow());
     }
 
     IEnumerator PushMiniInsertAdShow()
     {
         yield return new WaitForSeconds(1f);
+        Insert_image.gameObject.SetActive(true);
+        Insert_close.gameObject.SetActive(true);
     }
 
     public void PushInertClickUrl()
@@ -45,11 +48,14 @@ public class PushPannel : MonoBehaviour {
 
     public void PushInertClose()
     {
+        StartCoroutine(PushInertDelayClose());
     }
 
     IEnumerator PushInertDelayClose()
     {
         yield return new WaitForSeconds(0.1f);
+        Insert_image.gameObject.SetActive(false);
+        Insert_close.gameObject.SetActive(false);
     }
 
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using Assets.Scripts.Launch.Template;
 
 /// <summary>
 /// Base for table assets. Every method here does nothing, and isEmpty reports true until a subclass

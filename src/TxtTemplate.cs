@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
+using Assets.Scripts.Launch.Template;
 
 /// <summary>
 /// BuildIni fills Key and Value by reflection on those property names, so renaming either property

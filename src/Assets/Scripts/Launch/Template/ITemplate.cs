@@ -1,11 +1,13 @@
 namespace Assets.Scripts.Launch.Template
 {
     /// <summary>
-    /// Declares no members. Code outside this namespace sees it only when the namespace is
-    /// imported.
+    /// A table row: GetKey gives its lookup key and Init runs once the table is built. Code outside
+    /// this namespace sees it only when the namespace is imported.
     /// </summary>
-    class ITemplate<T>
+    public interface ITemplate<T>
     {
+        T GetKey();
 
+        void Init();
     }
 }
