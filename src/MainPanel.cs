@@ -599,6 +599,7 @@ public class MainPanel : PanelLogic
             TJGA.T06("TotleImageBtn");
             TJSDK.Instance.AnalyzeEvent("pattern");
             tweening = true;
+            panelState = PanelState.totle;
             totleImageBtn.gameObject.SetActive(false);
             ownedImageBtn.gameObject.SetActive(true);
             loopScroll.transform.DOKill();
@@ -619,6 +620,7 @@ public class MainPanel : PanelLogic
             TJSDK.Instance.AnalyzeEvent("gallery");
             TJGA.T06("OwnedImageBtn");
             tweening = true;
+            panelState = PanelState.owned;
             totleImageBtn.gameObject.SetActive(true);
             ownedImageBtn.gameObject.SetActive(false);
             loopScroll.transform.DOKill();

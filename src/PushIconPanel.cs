@@ -62,6 +62,7 @@ public class PushIconPanel : MonoBehaviour {
     IEnumerator PushIconDelayClose()
     {
         yield return new WaitForSeconds(0.1f);
+
         icon_image.gameObject.SetActive(false);
         icon_close.gameObject.SetActive(false);
     }

@@ -136,11 +136,11 @@ public class JobTests
             Vector3 mid = game.Find("Mid").transform.position;
             game.Do("tap OwnedImageBtn");
             Assert.Equal(mid.x, game.Find("LoopScroll2").transform.position.x, 3);
-            game.Do("tap TotleImageBtn");
+            game.Do("swipe 600");
             Assert.Equal(mid.x, game.Find("LoopScroll").transform.position.x, 3);
             game.Do("swipe -600");
             Assert.Equal(mid.x, game.Find("LoopScroll2").transform.position.x, 3);
-            game.Do("swipe 600");
+            game.Do("tap TotleImageBtn");
             Assert.Equal(mid.x, game.Find("LoopScroll").transform.position.x, 3);
         }
     }

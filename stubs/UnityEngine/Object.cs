@@ -39,11 +39,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o != null;
-        }
-
         public override bool Equals(object other)
         {
             return ReferenceEquals(this, other);
@@ -58,10 +53,8 @@ namespace UnityEngine
         {
             if (obj is GameObject go)
                 Engine.DestroyTree(go);
-            else if (obj is Component c && !(c is Transform))
+            else if (obj is Component c)
                 Engine.DestroyComponent(c);
-            else if (!ReferenceEquals(obj, null))
-                obj.destroyed = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -243,7 +236,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public void SetParent(Transform newParent)

@@ -76,7 +76,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Mouse0 = 323
     }
