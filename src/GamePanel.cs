@@ -106,6 +106,8 @@ public class GamePanel : PanelLogic, IPointerClickHandler
             Player.main.correntImage.Add(imageID);
             Debug.Log("涂色完成:" + imageID);
         }
+        if (!finished)
+            Player.main.correntImage.Remove(imageID);
         loader.Refresh();
         Draw();
     }

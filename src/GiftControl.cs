@@ -205,6 +205,7 @@ public class GiftControl : MonoBehaviour
                 {
                      Player.main.unlockImage.Add("1006030001CanadaL");
                 }
+                UIManager.GetPanelScript<MainPanel>().ResotreBuySuccess(1);
                 TJSDK.Instance.ShowToast("火鸡-犀牛解锁成功"); 
             }
 
@@ -227,6 +228,7 @@ public class GiftControl : MonoBehaviour
                 {
                      Player.main.unlockImage.Add("1005020004Castle");
                 }
+                UIManager.GetPanelScript<MainPanel>().ResotreBuySuccess(1);
 
                 Debug.Log("海浪解锁成功");
                 MapleLeaves_SeaWave = true;

@@ -124,6 +124,8 @@ public class JobTests
             Assert.Empty(Player.main.ownedImage);
             Assert.False(File.Exists(Path.Combine(game.Data, "1000010004")));
             Assert.False(game.Find("LoopScroll2").FindChild("ImageRoot0").activeSelf);
+            game.Do("tap TotleImageBtn", "tap ImageRoot0", "tap Picture 30 30", "key Escape", "tap OwnedImageBtn");
+            Assert.False(game.Find("LoopScroll2").FindChild("ImageRoot0").FindChild("Finish").activeSelf);
         }
     }
 
@@ -264,8 +266,10 @@ public class JobTests
         {
             game.Do("tap CloseGuideBtn", "tap GiftIcon", "type Input CSZX12345", "tap ExchangeBtn");
             Assert.Contains("toast: 输入兑换码错误", game.Output);
+            int before = game.Output.Length;
             game.Do("type Input CSZX123456", "tap ExchangeBtn");
             Assert.Contains("toast: 海浪-枫叶解锁成功", game.Output);
+            Assert.Contains("SetInfoindex:0", game.Output.Substring(before));
             Assert.Contains("1005020004Castle", Player.main.unlockImage);
             game.Do("tap ExchangeBtn");
             Assert.Contains("toast: 此兑换码已经解锁过", game.Output);
