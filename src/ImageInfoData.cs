@@ -83,10 +83,10 @@ public class ImageInfoData : TemplateDict<string, ImageInfo>
         {
             intList1.Add(i);
         }
-        for (int i = 0; i < Mathf.Min(5, subTypeInfos.Count); i++)
+        for (int i = 0; i < Mathf.Min(5, infoList.Count); i++)
         {
             // Unity's int Random.Range excludes the upper bound.
-            int index = Random.Range(0, intList0.Count);
+            int index = intList0[Random.Range(0, intList0.Count)];
             intList0.Remove(index);
             ImageInfo temp = infoList[index];
             intList1.Remove(infoList1.IndexOf(temp));
@@ -97,7 +97,7 @@ public class ImageInfoData : TemplateDict<string, ImageInfo>
 
         for (int i = 0; i < Mathf.Min(8 - num, intList1.Count - num); i++)
         {
-            int index = Random.Range(0, intList1.Count);
+            int index = intList1[Random.Range(0, intList1.Count)];
             intList1.Remove(index);
             ImageInfo temp = infoList1[index];
             infos.Remove(temp);

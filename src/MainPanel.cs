@@ -58,7 +58,8 @@ public class MainPanel : PanelLogic
         }
         /// <summary>
         /// Reads the picture definition and any saved progress, and allocates both textures at full
-        /// size. The pixels are only written later, by Load.
+        /// size the first time; a refresh draws over the same textures. The pixels are only written
+        /// later, by Load.
         /// </summary>
         public void LoadInfo()
         {
@@ -83,8 +84,10 @@ public class MainPanel : PanelLogic
 
             // The progress texture has no alpha. The completed texture uses RGBA32 so that
             // background cells (-1) can be transparent.
-            texRender = new Texture2D(info.width, info.height, TextureFormat.RGB24, false);
-            texRenderCompleted = new Texture2D(info.width, info.height, TextureFormat.RGBA32, false);
+            if (texRender == null)
+                texRender = new Texture2D(info.width, info.height, TextureFormat.RGB24, false);
+            if (texRenderCompleted == null)
+                texRenderCompleted = new Texture2D(info.width, info.height, TextureFormat.RGBA32, false);
 
             paintedData = new int[info.width, info.height];
 
@@ -95,9 +98,9 @@ public class MainPanel : PanelLogic
             object obj = SaveLoad.LoadData(typeof(PaintData), imageID);
             if (obj == null)
             {
-                for (int y = 0; y < Mathf.Sqrt(correctData.Length); y++)
+                for (int y = 0; y < info.height; y++)
                 {
-                    for (int x = 0; x < Mathf.Sqrt(correctData.Length); x++)
+                    for (int x = 0; x < info.width; x++)
                     {
                         // -2 marks a cell the player has not painted yet.
                         paintedData[x, y] = -2;
@@ -299,11 +302,13 @@ public class MainPanel : PanelLogic
             return (TextureData)obj;
         }
         /// <summary>
-        /// Drops the references to the drawing data and the target Images once no Image shows this
-        /// picture.
+        /// Destroys both textures and drops the references to the drawing data and the target Images
+        /// once no Image shows this picture.
         /// </summary>
         public void Ondestory()
         {
+            UnityEngine.Object.Destroy(texRender);
+            UnityEngine.Object.Destroy(texRenderCompleted);
             texRender = null;
             paintedData = null;
             correctData = null;
@@ -551,16 +556,16 @@ public class MainPanel : PanelLogic
         SignGetBtn = gameObject.FindChild<Button>("SignGetBtn");
         SignTipText = gameObject.FindChild<Text>("SignTipText");
 
-        // Claiming the sign-in gift rebuilds the gallery first. It then opens the picture for
-        // painting, records it as unlocked and marks today as signed.
+        // Claiming the sign-in gift records the picture as unlocked, rebuilds the gallery, opens
+        // the picture for painting and marks today as signed.
         BindButton(SignGetBtn, () =>
         {
             Debug.Log("免费获得签到图片");
+            Player.main.unlockImage.Add(CurrentSignGetPictureID);
             ResotreBuySuccess();
             UIManager.CreatePanel<LoadingPanel>();
             UIManager.CreatePanel<GamePanel>(true, CurrentSignGetPictureID);
             Hide();
-            Player.main.unlockImage.Add(CurrentSignGetPictureID);
             SignPanel.SetActive(false);
             Sign.mInstance.SignBtnHide();
             SignTimeControler.Sign();

@@ -78,9 +78,9 @@ public class Player
         LockImageInfos.Clear();
         for (int i = 0; i < LockedImage.Count; i++)
         {
-            if (!UnlockImageInfos.Contains(TemplateManager.GetTemplateData<ImageInfoData>().GetTemplate(LockedImage[i])))
+            if (!LockImageInfos.Contains(TemplateManager.GetTemplateData<ImageInfoData>().GetTemplate(LockedImage[i])))
             {
-                UnlockImageInfos.Add(TemplateManager.GetTemplateData<ImageInfoData>().GetTemplate(LockedImage[i]));
+                LockImageInfos.Add(TemplateManager.GetTemplateData<ImageInfoData>().GetTemplate(LockedImage[i]));
             }
         }
     }

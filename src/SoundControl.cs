@@ -40,7 +40,7 @@ public class SoundControl : MonoBehaviour
         );
     }
 
-    public void PlaySoundBG(string s, float _pitch = 0)
+    public void PlaySoundBG(string s, float _pitch = 1f)
     {
         if (Player.main.SoundOpen == 1)
             return;

@@ -87,6 +87,7 @@ public class TemplateDict<K, T> : TemplateData
     /// </summary>
     public override void BuildIni(string text)
     {
+        InstanceDic = this;
         var myList = new List<T>();
         if (text.Contains("="))
         {

@@ -79,10 +79,10 @@ public class RuleTests
         string folder = Path.Combine(Path.GetTempPath(), "loader-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(folder, "Images"));
         TextureData picture = new TextureData();
-        picture.width = 2;
+        picture.width = 3;
         picture.height = 2;
         picture.usedColorsC2S = "[\"0:FF0000\",\"1:0000FF\"]";
-        picture.correctDataChar = "-1;0;1;0";
+        picture.correctDataChar = "-1;0;0;1;0;0";
         using (FileStream file = File.Create(Path.Combine(folder, "Images", "t_.bytes")))
             new BinaryFormatter().Serialize(file, picture);
         Engine.Reset(folder, folder);
@@ -103,9 +103,10 @@ public class RuleTests
         Assert.Equal(Color.white, shown.GetPixel(0, 0));
         Assert.Equal(0, finished.GetComponent<Image>().sprite.texture.GetPixel(0, 0).a);
         Assert.Equal(new Color(0, 0, 1, 1), finished.GetComponent<Image>().sprite.texture.GetPixel(0, 1));
+        Assert.Equal(new Color(1, 0, 0, 1), finished.GetComponent<Image>().sprite.texture.GetPixel(2, 1));
 
         PaintData paint = new PaintData();
-        paint.correctDataChar = "1;-2;-2;-2";
+        paint.correctDataChar = "1;-2;-2;-2;-2;-2";
         SaveLoad.SaveData(paint, typeof(PaintData), "t");
         loader.Refresh();
         while (!loader.Load())
