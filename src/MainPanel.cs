@@ -80,7 +80,6 @@ public class MainPanel : PanelLogic
             string[] _correctData = info.correctDataChar.Split(';');
 
             correctData = new int[info.width, info.height];
-            Color _null = Color.white;
 
             // The progress texture has no alpha. The completed texture uses RGBA32 so that
             // background cells (-1) can be transparent.
@@ -148,7 +147,7 @@ public class MainPanel : PanelLogic
             // 2.
             int x = loadIndex % size;
             int y = loadIndex / size;
-            float _h;
+            float brightness;
             Color OnePixelColor = Color.white;
             // In correctData, -1 means a background cell. It is transparent in the finished
             // picture, but it can still be painted in the progress picture.
@@ -172,15 +171,15 @@ public class MainPanel : PanelLogic
                 {
                     // This is the perceived brightness of the target colour, using the weights
                     // 0.299 / 0.587 / 0.114.
-                    _h = colorlist[correctData[x, y]].r * 0.299f + colorlist[correctData[x, y]].g * 0.587f + colorlist[correctData[x, y]].b * 0.114f;
+                    brightness = colorlist[correctData[x, y]].r * 0.299f + colorlist[correctData[x, y]].g * 0.587f + colorlist[correctData[x, y]].b * 0.114f;
 
                     // Brightness is squeezed into the range 0.5..1 so unpainted cells show as a
                     // light grey hint of the target shade. For pure red, 0.299 becomes 0.299/2 +
                     // 0.5 = 0.6495.
-                    _h = _h / 2f + 0.5f;
-                    OnePixelColor.r = (_h);
-                    OnePixelColor.g = (_h);
-                    OnePixelColor.b = (_h);
+                    brightness = brightness / 2f + 0.5f;
+                    OnePixelColor.r = brightness;
+                    OnePixelColor.g = brightness;
+                    OnePixelColor.b = brightness;
                 }
                 else
                 {
@@ -201,28 +200,28 @@ public class MainPanel : PanelLogic
                     {
                         OnePixelColor = Color.white;
                         OnePixelColor.a = 0;
-                        Image finven = item.GetComponent<Image>();
+                        Image image = item.GetComponent<Image>();
                         texRenderCompleted.Apply();
                         // The tile size grows with picture width. Width 100 gives 1.0 × (320,313).
                         // Width 50 gives 0.75, which is (240, 234.75).
-                        finven.rectTransform.sizeDelta = new Vector2(320, 313) * (0.5f + 0.5f * size / 100);
-                        finven.sprite = Sprite.Create(texRenderCompleted, new UnityEngine.Rect(0f, 0f, ((UnityEngine.Texture)texRenderCompleted).width, ((UnityEngine.Texture)texRenderCompleted).height), UnityEngine.Vector2.zero);
+                        image.rectTransform.sizeDelta = new Vector2(320, 313) * (0.5f + 0.5f * size / 100);
+                        image.sprite = Sprite.Create(texRenderCompleted, new Rect(0f, 0f, texRenderCompleted.width, texRenderCompleted.height), Vector2.zero);
                         // The Image starts fully transparent and fades to white over 0.1 s, so the
                         // new sprite fades in.
-                        finven.color = OnePixelColor;
-                        finven.DOColor(Color.white, 0.1f);
+                        image.color = OnePixelColor;
+                        image.DOColor(Color.white, 0.1f);
                         item.SetActive(true);
                     }
                     else
                     {
                         OnePixelColor = Color.white;
                         OnePixelColor.a = 0;
-                        Image finven = item.GetComponent<Image>();
+                        Image image = item.GetComponent<Image>();
                         texRender.Apply();
-                        finven.rectTransform.sizeDelta = new Vector2(320, 313) * (0.5f + 0.5f * size / 100);
-                        finven.sprite = Sprite.Create(texRender, new UnityEngine.Rect(0f, 0f, ((UnityEngine.Texture)texRender).width, ((UnityEngine.Texture)texRender).height), UnityEngine.Vector2.zero);
-                        finven.color = OnePixelColor;
-                        finven.DOColor(Color.white, 0.1f);
+                        image.rectTransform.sizeDelta = new Vector2(320, 313) * (0.5f + 0.5f * size / 100);
+                        image.sprite = Sprite.Create(texRender, new Rect(0f, 0f, texRender.width, texRender.height), Vector2.zero);
+                        image.color = OnePixelColor;
+                        image.DOColor(Color.white, 0.1f);
                         item.SetActive(true);
                     }
 
@@ -253,7 +252,7 @@ public class MainPanel : PanelLogic
                     Image image = _img.GetComponent<Image>();
                     image.rectTransform.sizeDelta = new Vector2(320, 313) * (0.5f + 0.5f * size / 100);
                     texRenderCompleted.Apply();
-                    image.sprite = image.sprite = Sprite.Create(texRenderCompleted, new UnityEngine.Rect(0f, 0f, ((UnityEngine.Texture)texRenderCompleted).width, ((UnityEngine.Texture)texRender).height), UnityEngine.Vector2.zero);
+                    image.sprite = Sprite.Create(texRenderCompleted, new Rect(0f, 0f, texRenderCompleted.width, texRender.height), Vector2.zero);
                     image.color = OnePixelColor;
                     image.DOColor(Color.white, 0.1f);
                     _img.SetActive(true);
@@ -265,7 +264,7 @@ public class MainPanel : PanelLogic
                     Image image = _img.GetComponent<Image>();
                     image.rectTransform.sizeDelta = new Vector2(320, 313) * (0.5f + 0.5f * size / 100);
                     texRender.Apply();
-                    image.sprite = image.sprite = Sprite.Create(texRender, new UnityEngine.Rect(0f, 0f, ((UnityEngine.Texture)texRender).width, ((UnityEngine.Texture)texRender).height), UnityEngine.Vector2.zero);
+                    image.sprite = Sprite.Create(texRender, new Rect(0f, 0f, texRender.width, texRender.height), Vector2.zero);
                     image.color = OnePixelColor;
                     image.DOColor(Color.white, 0.1f);
                     _img.SetActive(true);
@@ -297,9 +296,7 @@ public class MainPanel : PanelLogic
 
             Stream stream = new MemoryStream(asset.bytes);
             BinaryFormatter formatter = new BinaryFormatter();
-            object obj = null;
-            obj = formatter.Deserialize(stream);
-            return (TextureData)obj;
+            return (TextureData)formatter.Deserialize(stream);
         }
         /// <summary>
         /// Destroys both textures and drops the references to the drawing data and the target Images
