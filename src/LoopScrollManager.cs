@@ -19,17 +19,16 @@ public class LoopScrollManager
 
     public static void Start(LoopScrollRect component, int totalCount, LoopScrollCallBack callBack, DespawnCallBack despawnCall, SpawnCallBack spawnCall, MoveDirCallback moveCall = null)
     {
-        LoopScrollRect loopScrollRect = component;
-        if (loopScrollRect == null)
+        if (component == null)
         {
             return;
         }
-        loopScrollRect.ClearCells();
-        loopScrollRect.totalCount = totalCount;
-        loopScrollRect.m_callBack = callBack;
-        loopScrollRect.m_despawnCallBack = despawnCall;
-        loopScrollRect.m_spawnCallBack = spawnCall;
-        loopScrollRect.m_moveCallback = moveCall;
+        component.ClearCells();
+        component.totalCount = totalCount;
+        component.m_callBack = callBack;
+        component.m_despawnCallBack = despawnCall;
+        component.m_spawnCallBack = spawnCall;
+        component.m_moveCallback = moveCall;
 
         GridSizeFitter sizeFitter = component.GetComponent<GridSizeFitter>();
         if (sizeFitter != null)
@@ -44,18 +43,16 @@ public class LoopScrollManager
 
     public static void Clear(LoopScrollRect component)
     {
-        LoopScrollRect loopScrollRect = component;
-        if (loopScrollRect != null)
+        if (component != null)
         {
-            loopScrollRect.ClearCells();
+            component.ClearCells();
         }
     }
     public static void RefreshData(LoopScrollRect component)
     {
-        LoopScrollRect loopScrollRect = component;
-        if (loopScrollRect != null)
+        if (component != null)
         {
-            loopScrollRect.RefreshData();
+            component.RefreshData();
         }
     }
 }
