@@ -99,15 +99,13 @@ public class GiftControl : MonoBehaviour
         Debug.Log("输入的值是："+Input.text);
         string outNumber;
         int number = 0;
-        string value = Input.text;
         string key= Input.text;
 
         if (Input.text == "869940" && !HasGiveCompensateGift)
         {
             if (IMEI == "869940037200638" || IMEI == "869940037200620" || IMEI == "862860035945702")
             {
-                DateTime selectTime = System.DateTime.Now;
-                Player.main.markTargetTime = selectTime.AddDays(16);
+                Player.main.markTargetTime = DateTime.Now.AddDays(16);
                 UIManager.GetPanelScript<MainPanel>().ResotreBuySuccess(1);
                 SystemText.Show("购买成功！！！");
                 Player.main.SaveConfig();
@@ -132,19 +130,19 @@ public class GiftControl : MonoBehaviour
         }
         if (key.StartsWith("ASZX"))
         {
-            outNumber = value.Replace("ASZX", string.Empty);
+            outNumber = key.Replace("ASZX", string.Empty);
             number= IntParse(outNumber);
             Debug.Log("ASZX" + number);
         }
         if (key.StartsWith("BSZX"))
         {
-            outNumber = value.Replace("BSZX", string.Empty);
+            outNumber = key.Replace("BSZX", string.Empty);
             number = IntParse(outNumber);
             Debug.Log("BSZX" + number);
         }
         if (key.StartsWith("CSZX"))
         {
-            outNumber = value.Replace("CSZX", string.Empty);
+            outNumber = key.Replace("CSZX", string.Empty);
             number = IntParse(outNumber);
             Debug.Log("CSZX" + number);
         }

@@ -93,24 +93,21 @@ public class Launch : MonoBehaviour
                 Debug.Log("恢复购买：" + param.product.name);
                 if (param.product.name.Equals("周卡"))
                 {
-                    DateTime selectTime = System.DateTime.Now;
-                    Player.main.markTargetTime = selectTime.AddDays(7);
+                    Player.main.markTargetTime = DateTime.Now.AddDays(7);
                     Player.main.SaveConfig();
                     TJSDK.Instance.ShowToast("周卡购买成功");
                     TJ.IAP.Api.Consume(param);
                 }
                 if (param.product.name.Equals("月卡"))
                 {
-                    DateTime selectTime = System.DateTime.Now;
-                    Player.main.markTargetTime = selectTime.AddMonths(1);
+                    Player.main.markTargetTime = DateTime.Now.AddMonths(1);
                     Player.main.SaveConfig();
                     TJSDK.Instance.ShowToast("月卡购买成功");
                     TJ.IAP.Api.Consume(param);
                 }
                 if (param.product.name.Equals("年卡"))
                 {
-                    DateTime selectTime = System.DateTime.Now;
-                    Player.main.markTargetTime = selectTime.AddYears(1);
+                    Player.main.markTargetTime = DateTime.Now.AddYears(1);
                     Player.main.SaveConfig();
                     TJSDK.Instance.ShowToast("年卡购买成功");
                     TJ.IAP.Api.Consume(param);
@@ -131,10 +128,10 @@ public class Launch : MonoBehaviour
                 return;
             }
             Debug.Log("礼包界面处在隐藏状态");
-            GamePanel temp = UIManager.GetPanelScript<GamePanel>();
-            if (temp != null)
+            GamePanel gamePanel = UIManager.GetPanelScript<GamePanel>();
+            if (gamePanel != null)
             {
-                 temp.QuitBtnClick();
+                 gamePanel.QuitBtnClick();
                 return;
             }
             MarkPanel mark = UIManager.GetPanelScript<MarkPanel>();
@@ -144,25 +141,25 @@ public class Launch : MonoBehaviour
                 
                 return;
             }
-            MainPanel mainTemp = UIManager.GetPanelScript<MainPanel>();
-            if (mainTemp != null)
+            MainPanel mainPanel = UIManager.GetPanelScript<MainPanel>();
+            if (mainPanel != null)
             {
 
-                if (mainTemp.makeSurePanel.activeSelf)
+                if (mainPanel.makeSurePanel.activeSelf)
                 {
-                    mainTemp.makeSurePanel.SetActive(false);
+                    mainPanel.makeSurePanel.SetActive(false);
                     
                 }
-                else if (mainTemp.freegetPanel.activeSelf)      //观看视屏界面
+                else if (mainPanel.freegetPanel.activeSelf)      //观看视屏界面
                 {
-                    mainTemp.freegetPanel.SetActive(false);
-                    mainTemp.RemoveWatchMoviePic();
+                    mainPanel.freegetPanel.SetActive(false);
+                    mainPanel.RemoveWatchMoviePic();
 
                 }
-                else if (mainTemp.SignPanel.activeSelf)         //签到界面
+                else if (mainPanel.SignPanel.activeSelf)         //签到界面
                 {
-                    mainTemp.SignPanel.SetActive(false);
-                    mainTemp.RemoveSignGetPic();
+                    mainPanel.SignPanel.SetActive(false);
+                    mainPanel.RemoveSignGetPic();
 
                 }
                 else                                            //退出
