@@ -66,40 +66,38 @@ public class ImageInfoData : TemplateDict<string, ImageInfo>
     {
         int num = 0;
 
-        List<ImageInfo> infoList = subTypeInfos[info.Type][info.SubType];
+        List<ImageInfo> subTypeInfoList = subTypeInfos[info.Type][info.SubType];
         //选取一定的低权重的同主题图片
-        List<int> intList0 = new List<int>();
-        for (int i = 0; i < infoList.Count; i++)
+        List<int> subTypeIndexes = new List<int>();
+        for (int i = 0; i < subTypeInfoList.Count; i++)
         {
-            intList0.Add(i);
+            subTypeIndexes.Add(i);
         }
         //选取一定数量的大类图片
-        List<int> intList1 = new List<int>();
+        List<int> typeIndexes = new List<int>();
 
-        List<ImageInfo> infoList1 = new List<ImageInfo>();
-
-        infoList1 = typeInfos[info.Type];
-        for (int i = 0; i < infoList1.Count; i++)
+        List<ImageInfo> typeInfoList = typeInfos[info.Type];
+        for (int i = 0; i < typeInfoList.Count; i++)
         {
-            intList1.Add(i);
+            typeIndexes.Add(i);
         }
-        for (int i = 0; i < Mathf.Min(5, infoList.Count); i++)
+        for (int i = 0; i < Mathf.Min(5, subTypeInfoList.Count); i++)
         {
             // Unity's int Random.Range excludes the upper bound.
-            int index = intList0[Random.Range(0, intList0.Count)];
-            intList0.Remove(index);
-            ImageInfo temp = infoList[index];
-            intList1.Remove(infoList1.IndexOf(temp));
+            int index = subTypeIndexes[Random.Range(0, subTypeIndexes.Count)];
+            subTypeIndexes.Remove(index);
+            ImageInfo temp = subTypeInfoList[index];
+            typeIndexes.Remove(typeInfoList.IndexOf(temp));
             infos.Remove(temp);
             infos.Insert(0, temp);
             num++;
         }
 
-        for (int i = 0; i < Mathf.Min(8 - num, intList1.Count - num); i++)
+        for (int i = 0; i < Mathf.Min(8 - num, typeIndexes.Count - num); i++)
         {
-            int index = intList1[Random.Range(0, intList1.Count)];
-            intList1.Remove(index);
-            ImageInfo temp = infoList1[index];
+            int index = typeIndexes[Random.Range(0, typeIndexes.Count)];
+            typeIndexes.Remove(index);
+            ImageInfo temp = typeInfoList[index];
             infos.Remove(temp);
             infos.Insert(num, temp);
         }
