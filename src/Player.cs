@@ -138,10 +138,9 @@ public class Player
         markTargetTime = new System.DateTime(UtilTools.LongParse(data.markTime, 0));
 
         //可以看广告解锁的图片集合
-        string WatchStr = string.Empty;
         // Ad and coin lists are rebuilt from these constants on every load, not read from the save
         // file.
-        WatchStr = //第一章
+        string WatchStr = //第一章
             "1000010001,1000010002,1000010003,1000020001,1000020002,1000020003,1000020004,1000020005,1000020006,1000020007,1000020008,1000020009,"+
             "1000030001,1000030002,1000030003,1000030004,1000030005,1001010014,1001050008," +
             //第四章
@@ -167,9 +166,8 @@ public class Player
         }
 
         //可以消耗道具解锁的图片集合
-        string CommitStr = string.Empty;
         // Entries are matched as whole strings, so any text after the digits is part of the ID.
-        CommitStr = "1009010001,1003020002Fenice,1005020005Town,1007010003Elsa";
+        string CommitStr = "1009010001,1003020002Fenice,1005020005Town,1007010003Elsa";
         string[] CommitCoins = CommitStr.Split(',');
         for (int i = 0; i < CommitCoins.Length; i++)
         {
