@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that gameplay rests on.</summary>
 public class RuleTests
 {
     static TemplateDict<string, TxtTemplate> Ini(string text)

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, driven as a player drives the host.</summary>
-public class JobTests
+/// <summary>One test for each thing the game offers, driven as a player drives the host.</summary>
+public class GameplayTests
 {
     static bool HasSprite(GameObject go)
     {
